@@ -40,7 +40,7 @@ namespace FaceAccessTool.Helper
 
         public static StartingTime getSystemStartingTime(string IP, int Port, string pwd)
         {
-            StartingTime result = new StartingTime();
+            StartingTime result = null;
             try
             {
                 string url = string.Format("http://{0}:{1}/getSystemStartingTime", IP, Port);
