@@ -33,8 +33,19 @@ namespace FaceAccessTool.Helper
                     stream.Write(body, 0, body.Length);
                 }
             }
+            return ReadResponse(request, Encoding.UTF8);
+        }
+
+        /// <summary>
+        /// 读取应答内容
+        /// </summary>
+        /// <param name="request">已发送的请求</param>
+        /// <param name="encoding">应答编码</param>
+        /// <returns></returns>
+        public static string ReadResponse(WebRequest request, Encoding encoding)
+        {
             using (WebResponse response = request.GetResponse())
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+            using (StreamReader reader = new StreamReader(response.GetResponseStream(), encoding))
             {
                 return reader.ReadToEnd();
             }

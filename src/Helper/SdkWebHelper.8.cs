@@ -57,16 +57,13 @@ namespace FaceAccessTool.Helper
                         item.FileContent.Position = 0;
                         item.FileContent.CopyTo(body);
                     }
-                    body.Write(encoding.GetBytes("\r\n"), 0, 2);
+                    byte[] newLine = encoding.GetBytes("\r\n");
+                    body.Write(newLine, 0, newLine.Length);
                 }
                 byte[] end = encoding.GetBytes($"--{boundary}--\r\n");
                 body.Write(end, 0, end.Length);
             }
-            using (WebResponse response = request.GetResponse())
-            using (StreamReader reader = new StreamReader(response.GetResponseStream(), encoding))
-            {
-                return reader.ReadToEnd();
-            }
+            return HttpHelper.ReadResponse(request, encoding);
         }
 
         /// <summary>
