@@ -41,16 +41,18 @@ namespace FaceAccessTool.Tests
             });
         }
 
-        private static List<RecordModel> Post(string mac, int timeout)
+        /// <summary>
+        /// Posts a record as a terminal does; gives the records the event got and the reply, null when none came.
+        /// </summary>
+        private static (List<RecordModel>, string) Post(string mac, int timeout)
         {
             var records = new List<RecordModel>();
+            string reply = null;
             RecordDeviceTask.RecordDevice handler = records.Add;
             RecordDeviceTask.EventRecordDevice += handler;
             try
             {
-                JObject reply = JObject.Parse(HttpHelper.HttpRequest(Url, Record(mac), "POST", timeout));
-                Assert.Equal(0, (int)reply["result"]);
-                Assert.Equal("OK", (string)reply["message"]);
+                reply = HttpHelper.HttpRequest(Url, Record(mac), "POST", timeout);
             }
             catch (WebException)
             {
@@ -59,7 +61,7 @@ namespace FaceAccessTool.Tests
             {
                 RecordDeviceTask.EventRecordDevice -= handler;
             }
-            return records;
+            return (records, reply);
         }
 
         [Fact]
@@ -67,7 +69,11 @@ namespace FaceAccessTool.Tests
         {
             TestFolder.Use(new DeviceModel { DevIP = "127.0.0.1", DevMac = Mac });
 
-            RecordModel record = Assert.Single(Post(Mac + "\n", 10000));
+            var (records, reply) = Post(Mac + "\n", 10000);
+
+            JObject answer = JObject.Parse(reply);
+            Assert.Equal((0, "OK"), ((int)answer["result"], (string)answer["message"]));
+            RecordModel record = Assert.Single(records);
 
             Assert.Equal(("人脸识别", "识别成功", "张三", "男", "36.5", "2026-12-01 08:30:00"),
                 (record.RecordType, record.ResultCode, record.UserName, record.Sex, record.Temperature, record.MatchTime));
@@ -81,7 +87,7 @@ namespace FaceAccessTool.Tests
         {
             TestFolder.Use(new DeviceModel { DevIP = "127.0.0.1", DevMac = Mac });
 
-            Assert.Empty(Post("00:00:00:00:00:00", 1500));
+            Assert.Empty(Post("00:00:00:00:00:00", 1500).Item1);
         }
     }
 }
