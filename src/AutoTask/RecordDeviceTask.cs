@@ -17,6 +17,8 @@ namespace FaceAccessTool.AutoTask
         public delegate void RecordDevice(RecordModel model);
         public static event RecordDevice EventRecordDevice;
 
+        private static HttpListener listener;
+
         /// <summary>
         /// 运行一个简易http服务器来接收识别记录
         /// </summary>
@@ -25,7 +27,7 @@ namespace FaceAccessTool.AutoTask
             try
             {
                 CommonModel.IsRecord = true;
-                HttpListener listener = new HttpListener();
+                listener = new HttpListener();
                 listener.Prefixes.Add(url);
                 listener.Start();
 
@@ -48,6 +50,7 @@ namespace FaceAccessTool.AutoTask
         public static void End()
         {
             CommonModel.IsRecord = false;
+            listener?.Close();
         }
 
         //处理请求，返回状态码200
@@ -57,158 +60,173 @@ namespace FaceAccessTool.AutoTask
             HttpListenerRequest request = context.Request;
             HttpListenerResponse response = context.Response;
 
-            List<byte> buffer = new List<byte>();
-
-            byte[] data = new byte[2048];
-            int length = 0, total = 0;
-            do
+            try
             {
-                length = request.InputStream.Read(data, 0, data.Length);
-                total += length;
-                buffer.AddRange(data.Take(length));
-            }
-            while (length != 0);
-            string bodyString = Encoding.UTF8.GetString(buffer.ToArray(), 0, total);
+                List<byte> buffer = new List<byte>();
 
-            if (string.IsNullOrEmpty(bodyString))
-                return;
-
-            JsonGRecord jsonGRecord = JsonConvert.DeserializeObject<JsonGRecord>(bodyString);
-
-            if (jsonGRecord == null)
-                return;
-
-            string mac = string.Empty;
-            if (!string.IsNullOrEmpty(jsonGRecord.Mac_addr))
-            {
-                mac = jsonGRecord.Mac_addr.Replace("\n", "");
-            }
-
-            DeviceModel device = CommonModel.DeviceJsonList.FirstOrDefault(x => x.DevMac == mac);
-            if (device == null)
-            {
-                return;
-            }
-
-            RecordModel recordModel = new RecordModel();
-            recordModel.DevMac = mac;
-            switch (jsonGRecord.IdentifyType)
-            {
-                case "0":
-                    recordModel.RecordType = "人脸识别";
-                    break;
-                case "2":
-                    recordModel.RecordType = "人证识别";
-                    break;
-                case "3":
-                    recordModel.RecordType = "IC卡识别";
-                    break;
-                default:
-                    recordModel.RecordType = "陌生人识别";
-                    break;
-            }
-
-            switch (jsonGRecord.resultStatus)
-            {
-                case "0":
-                    recordModel.ResultCode = "对比失败";
-                    break;
-                case "1":
-                    recordModel.ResultCode = "识别成功";
-                    break;
-                default:
-                    recordModel.ResultCode = "未知";
-                    break;
-            }
-
-            recordModel.UserName = jsonGRecord.name;
-            recordModel.PeopleNo = "";
-            recordModel.IDNumber = jsonGRecord.idNum;
-            recordModel.CardNo = jsonGRecord.icNum;
-
-            switch (jsonGRecord.sex)
-            {
-                case "0":
-                case "男":
-                case "Male":
-                    recordModel.Sex = "男";
-                    break;
-                case "1":
-                case "女":
-                case "Female":
-                    recordModel.Sex = "女";
-                    break;
-                default:
-                    recordModel.Sex = "未知";
-                    break;
-            }
-
-            recordModel.Temperature = jsonGRecord.temperature.ToString("F1");
-            recordModel.MatchTime = string.IsNullOrEmpty(jsonGRecord.time) ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : (DateTime.Parse(jsonGRecord.time)).ToString("yyyy-MM-dd HH:mm:ss");
-            recordModel.DevName = jsonGRecord.devicename;
-            recordModel.DevMac = mac;
-            recordModel.DevIp = device.DevIP;
-            recordModel.DevSN = jsonGRecord.SN;
-
-            switch (jsonGRecord.healthCode)
-            {
-                case 0:
-                    recordModel.HealthCode = "未启用";
-                    break;
-                case 1:
-                    recordModel.HealthCode = "绿码";
-                    break;
-                case 2:
-                    recordModel.HealthCode = "黄码";
-                    break;
-                case 3:
-                    recordModel.HealthCode = "红码";
-                    break;
-            }
-
-            if (jsonGRecord.rna != null)
-            {
-                switch (jsonGRecord.rna.ret)
+                byte[] data = new byte[2048];
+                int length = 0, total = 0;
+                do
                 {
-                    case 0:
-                        recordModel.RnaRet = "未知";
+                    length = request.InputStream.Read(data, 0, data.Length);
+                    total += length;
+                    buffer.AddRange(data.Take(length));
+                }
+                while (length != 0);
+                string bodyString = Encoding.UTF8.GetString(buffer.ToArray(), 0, total);
+
+                if (string.IsNullOrEmpty(bodyString))
+                    return;
+
+                JsonGRecord jsonGRecord = JsonConvert.DeserializeObject<JsonGRecord>(bodyString);
+
+                if (jsonGRecord == null)
+                    return;
+
+                string mac = string.Empty;
+                if (!string.IsNullOrEmpty(jsonGRecord.Mac_addr))
+                {
+                    mac = jsonGRecord.Mac_addr.Replace("\n", "");
+                }
+
+                DeviceModel device = CommonModel.DeviceJsonList?.FirstOrDefault(x => x.DevMac == mac);
+                if (device == null)
+                {
+                    return;
+                }
+
+                RecordModel recordModel = new RecordModel();
+                recordModel.DevMac = mac;
+                switch (jsonGRecord.IdentifyType)
+                {
+                    case "0":
+                        recordModel.RecordType = "人脸识别";
                         break;
-                    case 1:
-                        recordModel.RnaRet = "阴性";
+                    case "2":
+                        recordModel.RecordType = "人证识别";
                         break;
-                    case 2:
-                        recordModel.RnaRet = "阳性";
+                    case "3":
+                        recordModel.RecordType = "IC卡识别";
+                        break;
+                    default:
+                        recordModel.RecordType = "陌生人识别";
                         break;
                 }
-                recordModel.RnaTime = jsonGRecord.rna.time;
-                recordModel.RnaSrc = jsonGRecord.rna.src;
-            }
 
-            if (jsonGRecord.antiboby != null)
-            {
-                recordModel.Vaccine = jsonGRecord.antiboby.src;
-                recordModel.VaccineTime = jsonGRecord.antiboby.time;
-            }
-            string guid1 = RandomHelper.GetGuid(true, "N");
-            string photoPath1 = CommonModel.RecordImgPath(guid1);
-            File.WriteAllBytes(photoPath1, Convert.FromBase64String(jsonGRecord.face_base64));
-            recordModel.MatchImage = guid1;
+                switch (jsonGRecord.resultStatus)
+                {
+                    case "0":
+                        recordModel.ResultCode = "对比失败";
+                        break;
+                    case "1":
+                        recordModel.ResultCode = "识别成功";
+                        break;
+                    default:
+                        recordModel.ResultCode = "未知";
+                        break;
+                }
 
-            string guid2 = RandomHelper.GetGuid(true, "N");
-            string photoPath2 = CommonModel.RecordImgPath(guid2);
-            File.WriteAllBytes(photoPath2, Convert.FromBase64String(jsonGRecord.templatePhoto));
-            recordModel.TemplateImage = guid2;
-            EventRecordDevice?.Invoke(recordModel);
-            response.StatusDescription = "200";
-            response.StatusCode = 200;
-            ReturnResult res = new ReturnResult();
-            res.result = 0;
-            res.message = "OK";
-            string ddd = JsonConvert.SerializeObject(res);
-            var arr = Encoding.UTF8.GetBytes(ddd);
-            using (Stream output = response.OutputStream)
+                recordModel.UserName = jsonGRecord.name;
+                recordModel.PeopleNo = "";
+                recordModel.IDNumber = jsonGRecord.idNum;
+                recordModel.CardNo = jsonGRecord.icNum;
+
+                switch (jsonGRecord.sex)
+                {
+                    case "0":
+                    case "男":
+                    case "Male":
+                        recordModel.Sex = "男";
+                        break;
+                    case "1":
+                    case "女":
+                    case "Female":
+                        recordModel.Sex = "女";
+                        break;
+                    default:
+                        recordModel.Sex = "未知";
+                        break;
+                }
+
+                recordModel.Temperature = jsonGRecord.temperature.ToString("F1");
+                recordModel.MatchTime = string.IsNullOrEmpty(jsonGRecord.time) ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : (DateTime.Parse(jsonGRecord.time)).ToString("yyyy-MM-dd HH:mm:ss");
+                recordModel.DevName = jsonGRecord.devicename;
+                recordModel.DevMac = mac;
+                recordModel.DevIp = device.DevIP;
+                recordModel.DevSN = jsonGRecord.SN;
+
+                switch (jsonGRecord.healthCode)
+                {
+                    case 0:
+                        recordModel.HealthCode = "未启用";
+                        break;
+                    case 1:
+                        recordModel.HealthCode = "绿码";
+                        break;
+                    case 2:
+                        recordModel.HealthCode = "黄码";
+                        break;
+                    case 3:
+                        recordModel.HealthCode = "红码";
+                        break;
+                }
+
+                if (jsonGRecord.rna != null)
+                {
+                    switch (jsonGRecord.rna.ret)
+                    {
+                        case 0:
+                            recordModel.RnaRet = "未知";
+                            break;
+                        case 1:
+                            recordModel.RnaRet = "阴性";
+                            break;
+                        case 2:
+                            recordModel.RnaRet = "阳性";
+                            break;
+                    }
+                    recordModel.RnaTime = jsonGRecord.rna.time;
+                    recordModel.RnaSrc = jsonGRecord.rna.src;
+                }
+
+                if (jsonGRecord.antiboby != null)
+                {
+                    recordModel.Vaccine = jsonGRecord.antiboby.src;
+                    recordModel.VaccineTime = jsonGRecord.antiboby.time;
+                }
+                string guid1 = RandomHelper.GetGuid(true, "N");
+                string photoPath1 = CommonModel.RecordImgPath(guid1);
+                File.WriteAllBytes(photoPath1, Convert.FromBase64String(jsonGRecord.face_base64));
+                recordModel.MatchImage = guid1;
+
+                if (!string.IsNullOrEmpty(jsonGRecord.templatePhoto))
+                {
+                    string guid2 = RandomHelper.GetGuid(true, "N");
+                    string photoPath2 = CommonModel.RecordImgPath(guid2);
+                    File.WriteAllBytes(photoPath2, Convert.FromBase64String(jsonGRecord.templatePhoto));
+                    recordModel.TemplateImage = guid2;
+                }
+                EventRecordDevice?.Invoke(recordModel);
+                response.StatusDescription = "200";
+                response.StatusCode = 200;
+                ReturnResult res = new ReturnResult();
+                res.result = 0;
+                res.message = "OK";
+                string ddd = JsonConvert.SerializeObject(res);
+                var arr = Encoding.UTF8.GetBytes(ddd);
+                using (Stream output = response.OutputStream)
+                {
+                    output.Write(arr, 0, arr.Length);
+                }
+            }
+            catch (Exception ex)
             {
-                output.Write(arr, 0, arr.Length);
+                string msg = $"RecordDeviceTask处理记录出错,原因:{SysLogHelper.GetErrorLogInfo(ex, true, false)}";
+                SysLogHelper.LogMessage("RecordDeviceTask", msg, SysLogHelper.LogLevel.Error, SysLogHelper.WriteLogType.FileLog, "");
+            }
+            finally
+            {
+                response.Close();
             }
         }
 

@@ -51,6 +51,7 @@ namespace FaceAccessTool.Tests
                     Assert.Equal("http://127.0.0.1:9999/", (string)StandIn.Terminal.Parameters["platformIp"]);
 
                     string record = JsonConvert.SerializeObject(new { Mac_addr = device.DevMac, name = "王五", face_base64 = "AQ==", templatePhoto = "Ag==" });
+                    Assert.Equal("", HttpHelper.HttpRequest("http://127.0.0.1:9999/", "not a record", "POST", 10000));
                     HttpHelper.HttpRequest("http://127.0.0.1:9999/", record, "POST", 10000);
                     Thread.Sleep(500);
                     List<RecordModel> records = CommonModel.RecordList("127.0.0.1");

@@ -6,7 +6,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Threading;
 using Xunit;
 
@@ -17,13 +16,17 @@ namespace FaceAccessTool.Tests
         private const string Url = "http://127.0.0.1:9998/";
         private const string Mac = "AA:BB:CC:DD:EE:01";
 
-        static RecordDeviceTaskTests()
+        private static Thread listening = Listen();
+
+        private static Thread Listen()
         {
-            new Thread(() => RecordDeviceTask.Run(Url)) { IsBackground = true }.Start();
+            var thread = new Thread(() => RecordDeviceTask.Run(Url)) { IsBackground = true };
+            thread.Start();
             Thread.Sleep(1000);
+            return thread;
         }
 
-        private static string Record(string mac)
+        private static string Record(string mac, bool withTemplatePhoto = true)
         {
             return JsonConvert.SerializeObject(new
             {
@@ -37,25 +40,22 @@ namespace FaceAccessTool.Tests
                 healthCode = 1,
                 rna = new { ret = 1, time = "2026-11-30", src = "医院" },
                 face_base64 = Convert.ToBase64String(new byte[] { 1, 2, 3 }),
-                templatePhoto = Convert.ToBase64String(new byte[] { 4, 5, 6 })
+                templatePhoto = withTemplatePhoto ? Convert.ToBase64String(new byte[] { 4, 5, 6 }) : null
             });
         }
 
         /// <summary>
-        /// Posts a record as a terminal does; gives the records the event got and the reply, null when none came.
+        /// Posts a body as a terminal does; gives the records the event got and the reply.
         /// </summary>
-        private static (List<RecordModel>, string) Post(string mac, int timeout)
+        private static (List<RecordModel>, string) Post(string body)
         {
             var records = new List<RecordModel>();
-            string reply = null;
+            string reply;
             RecordDeviceTask.RecordDevice handler = records.Add;
             RecordDeviceTask.EventRecordDevice += handler;
             try
             {
-                reply = HttpHelper.HttpRequest(Url, Record(mac), "POST", timeout);
-            }
-            catch (WebException)
-            {
+                reply = HttpHelper.HttpRequest(Url, body, "POST", 10000);
             }
             finally
             {
@@ -69,7 +69,7 @@ namespace FaceAccessTool.Tests
         {
             TestFolder.Use(new DeviceModel { DevIP = "127.0.0.1", DevMac = Mac });
 
-            var (records, reply) = Post(Mac + "\n", 10000);
+            var (records, reply) = Post(Record(Mac + "\n"));
 
             JObject answer = JObject.Parse(reply);
             Assert.Equal((0, "OK"), ((int)answer["result"], (string)answer["message"]));
@@ -83,11 +83,45 @@ namespace FaceAccessTool.Tests
         }
 
         [Fact]
-        public void RecordOfUnlistedTerminalRaisesNoEvent()
+        public void StrangerRecordWithoutTemplatePhotoIsKeptWithItsCapture()
         {
             TestFolder.Use(new DeviceModel { DevIP = "127.0.0.1", DevMac = Mac });
 
-            Assert.Empty(Post("00:00:00:00:00:00", 1500).Item1);
+            RecordModel record = Assert.Single(Post(Record(Mac, false)).Item1);
+
+            Assert.Null(record.TemplateImage);
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(CommonModel.RecordImgPath(record.MatchImage)));
+        }
+
+        [Fact]
+        public void RequestsWithNoRecordToKeepAreAnsweredEmptyAndRaiseNoEvent()
+        {
+            TestFolder.Use(new DeviceModel { DevIP = "127.0.0.1", DevMac = Mac });
+            string unlisted = Record("00:00:00:00:00:00");
+            string unreadable = "not a record";
+            string badTime = JsonConvert.SerializeObject(new { Mac_addr = Mac, time = "not a time" });
+
+            foreach (string body in new[] { unlisted, unreadable, badTime })
+            {
+                var (records, reply) = Post(body);
+                Assert.Equal((0, ""), (records.Count, reply));
+            }
+
+            FileHelper.WriteJson(null, CommonModel.DeviceJsonFilePath);
+            var (beforeListLoaded, answer) = Post(Record(Mac));
+            Assert.Equal((0, ""), (beforeListLoaded.Count, answer));
+        }
+
+        [Fact]
+        public void EndStopsTheListenerAndRunStartsItAgain()
+        {
+            TestFolder.Use(new DeviceModel { DevIP = "127.0.0.1", DevMac = Mac });
+
+            RecordDeviceTask.End();
+            Assert.True(listening.Join(5000));
+            listening = Listen();
+
+            Assert.Single(Post(Record(Mac)).Item1);
         }
     }
 }
