@@ -26,16 +26,24 @@ namespace FaceAccessTool.AutoTask
                     {
                         foreach (var deviceInfo in deviceList)
                         {
-                            StartingTime startingTime = SdkWebHelper.getSystemStartingTime(deviceInfo.DevIP, 8091, deviceInfo.DevLoginPass);
-
-                            if (startingTime == null)
+                            try
                             {
-                                continue;
-                            }
-                            deviceInfo.DevTime = Convert.ToInt32(startingTime.time);
-                            deviceInfo.DevHour = startingTime.uptime;
+                                StartingTime startingTime = SdkWebHelper.getSystemStartingTime(deviceInfo.DevIP, 8091, deviceInfo.DevLoginPass);
 
-                            EventBeatDevice?.Invoke(deviceInfo.DevIP, deviceInfo.DevTime, deviceInfo.DevHour);
+                                if (startingTime == null)
+                                {
+                                    continue;
+                                }
+                                deviceInfo.DevTime = Convert.ToInt32(startingTime.time);
+                                deviceInfo.DevHour = startingTime.uptime;
+
+                                EventBeatDevice?.Invoke(deviceInfo.DevIP, deviceInfo.DevTime, deviceInfo.DevHour);
+                            }
+                            catch (Exception ex)
+                            {
+                                string msg = $"TaskBeatDevice设备{deviceInfo.DevIP}出错,原因:{SysLogHelper.GetErrorLogInfo(ex, true, false)}";
+                                SysLogHelper.LogMessage("TaskBeatDevice", msg, SysLogHelper.LogLevel.Error, SysLogHelper.WriteLogType.FileLog, "");
+                            }
                         }
                     }
                     Thread.Sleep(60000);

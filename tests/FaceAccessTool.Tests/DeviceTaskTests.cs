@@ -1,6 +1,8 @@
 using FaceAccessTool.AutoTask;
 using FaceAccessTool.Model;
 using System.Collections.Generic;
+using System.Net;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -8,6 +10,26 @@ namespace FaceAccessTool.Tests
 {
     public class DeviceTaskTests
     {
+        /// <summary>
+        /// A terminal on 127.0.0.2 that answers every call with a blank uptime.
+        /// </summary>
+        static DeviceTaskTests()
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.2:8091/");
+            listener.Start();
+            byte[] reply = Encoding.UTF8.GetBytes("{\"data\":{\"time\":\"\",\"uptime\":\"\"},\"msg\":\"success\",\"result\":0}");
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    HttpListenerContext context = listener.GetContext();
+                    context.Response.OutputStream.Write(reply, 0, reply.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+        }
+
         /// <summary>
         /// Runs an endless task until it has reported count times, then stops it.
         /// </summary>
@@ -50,9 +72,9 @@ namespace FaceAccessTool.Tests
         }
 
         [Fact]
-        public void BeatDeviceTaskReportsTheTerminalsUptime()
+        public void BeatDeviceTaskReportsTheTerminalsUptimePastATerminalWithABlankOne()
         {
-            TestFolder.Use(new DeviceModel { DevIP = "127.0.0.1", DevLoginPass = StandIn.Password });
+            TestFolder.Use(new DeviceModel { DevIP = "127.0.0.2" }, new DeviceModel { DevIP = "127.0.0.1", DevLoginPass = StandIn.Password });
             var reports = new List<object>();
             BeatDeviceTask.BeatDevice handler = (ip, devTime, devHour) => reports.Add((ip, devTime, devHour));
             BeatDeviceTask.EventBeatDevice += handler;
