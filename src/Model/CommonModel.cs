@@ -151,8 +151,8 @@ namespace FaceAccessTool.Model
         public static List<RecordModel> AllRecordList()
        {
            List<RecordModel> list = new List<RecordModel>();
-           // DeviceJsonList can be null when device.json is empty, which makes this loop throw.
-           foreach (var item in DeviceJsonList)
+           // DeviceJsonList is null when device.json is empty; that gives an empty list.
+           foreach (var item in DeviceJsonList ?? new List<DeviceModel>())
            {
                var recordList = RecordList(item.DevIP);
                if (recordList != null)
@@ -169,7 +169,7 @@ namespace FaceAccessTool.Model
         public static void EmptyAllRecord()
        {
            var list = new List<RecordModel>();
-           foreach (var item in DeviceJsonList)
+           foreach (var item in DeviceJsonList ?? new List<DeviceModel>())
            {
                // Writing null clears each device's record file; the list on the line above is
                // unused.

@@ -38,6 +38,19 @@ namespace FaceAccessTool.Tests
         }
 
         [Fact]
+        public void RecordStoreWithAnEmptyDeviceListHasNoRecordsAndStillClearsTheImages()
+        {
+            TestFolder.Use();
+            FileHelper.WriteJson(null, CommonModel.DeviceJsonFilePath);
+            string image = CommonModel.RecordImgPath("IMAGE");
+            File.WriteAllBytes(image, new byte[] { 1 });
+
+            Assert.Empty(CommonModel.AllRecordList());
+            CommonModel.EmptyAllRecord();
+            Assert.False(File.Exists(image));
+        }
+
+        [Fact]
         public void SearchDeviceListReadsTheCacheUntilRemoved()
         {
             Assert.Null(CommonModel.SearchDeviceList);
