@@ -161,7 +161,7 @@ namespace FaceAccessTool.Helper
             int result = -1;
             try
             {
-                string reqpara = string.Format("http://{0}:{1}/addDeviceAdvertPicture?password={2}", IP, Port, pwd);
+                string reqpara = string.Format("http://{0}:{1}/addDeviceAdvertPicture?password={2}", IP, Port, Uri.EscapeDataString(pwd));
 
                 List<FormItemModel> formModelList = new List<FormItemModel>();
                 for (int i = 0; i < fileList.Length; i++)
@@ -170,9 +170,10 @@ namespace FaceAccessTool.Helper
                 }
 
                 string response_para = PostForm(reqpara, formModelList, null, null, null, 600000);
+                formModelList.ForEach(x => x.FileContent.Dispose());
                 if (!string.IsNullOrWhiteSpace(response_para))
                 {
-                    response_para = response_para.Substring(0, response_para.IndexOf("}") + 1);
+                    response_para = response_para.Substring(0, response_para.LastIndexOf("}") + 1);
                     ResultResponse oper_model = JsonConvert.DeserializeObject<ResultResponse>(response_para);
                     if (oper_model != null)
                     {

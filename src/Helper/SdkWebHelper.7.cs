@@ -50,7 +50,7 @@ namespace FaceAccessTool.Helper
                 if (!string.IsNullOrWhiteSpace(response))
                 {
                     ResultResponse rp = JsonConvert.DeserializeObject<ResultResponse>(response);
-                    if (rp != null)
+                    if (rp != null && rp.result == 0)
                     {
                         result = JsonConvert.DeserializeObject<StartingTime>(rp.data.ToString());
                     }
@@ -78,7 +78,7 @@ namespace FaceAccessTool.Helper
                 if (!string.IsNullOrWhiteSpace(response))
                 {
                     ResultResponse rp = JsonConvert.DeserializeObject<ResultResponse>(response);
-                    if (rp != null)
+                    if (rp != null && rp.result == 0)
                     {
                         result = JsonConvert.DeserializeObject<CpuSn>(rp.data.ToString());
                     }

@@ -105,10 +105,14 @@ namespace FaceAccessTool.Helper
             int result = -1;
             try
             {
-                string requestUrl = string.Format("http://{0}:{1}/setDeviceLogo?password={2}", IP, Port, pwd);
+                string requestUrl = string.Format("http://{0}:{1}/setDeviceLogo?password={2}", IP, Port, Uri.EscapeDataString(pwd));
                 List<FormItemModel> InputFiles = new List<FormItemModel>();
                 InputFiles.Add(new FormItemModel { Key = "file", Value = Filepath, FileName = Path.GetFileName(Filepath), FileContent = File.OpenRead(Filepath) });
-                var responseHtml = Upload_Request(requestUrl, Filepath, Path.GetFileName(Filepath));
+                string responseHtml;
+                using (InputFiles[0].FileContent)
+                {
+                    responseHtml = Upload_Request(requestUrl, Filepath, Path.GetFileName(Filepath));
+                }
                 //成功的请求：
                 //{"msg":"fail", "result" : 1}
                 //失败的请求：
@@ -117,7 +121,7 @@ namespace FaceAccessTool.Helper
                 if (!string.IsNullOrWhiteSpace(responseHtml))
                 {
                     //修正结果
-                    responseHtml = responseHtml.Substring(0, responseHtml.IndexOf("}") + 1);
+                    responseHtml = responseHtml.Substring(0, responseHtml.LastIndexOf("}") + 1);
                     var responseResult = JsonConvert.DeserializeObject<ResultResponse>(responseHtml);
                     if (responseResult != null)
                     {
@@ -189,10 +193,14 @@ namespace FaceAccessTool.Helper
             try
             {
                 string fileName = RandomHelper.GetGuid(true, "N");
-                string requestUrl = string.Format("http://{0}:{1}/setDeviceUI?password={2}", IP, Port, pwd);
+                string requestUrl = string.Format("http://{0}:{1}/setDeviceUI?password={2}", IP, Port, Uri.EscapeDataString(pwd));
                 List<FormItemModel> InputFiles = new List<FormItemModel>();
                 InputFiles.Add(new FormItemModel { Key = "file", Value = Filepath, FileName = fileName, FileContent = File.OpenRead(Filepath) });
-                var responseHtml = Upload_Request(requestUrl, Filepath, fileName);
+                string responseHtml;
+                using (InputFiles[0].FileContent)
+                {
+                    responseHtml = Upload_Request(requestUrl, Filepath, fileName);
+                }
                 //成功的请求：
                 //{"msg":"fail", "result" : 1}
                 //失败的请求：
@@ -201,7 +209,7 @@ namespace FaceAccessTool.Helper
                 if (!string.IsNullOrWhiteSpace(responseHtml))
                 {
                     //修正结果
-                    responseHtml = responseHtml.Substring(0, responseHtml.IndexOf("}") + 1);
+                    responseHtml = responseHtml.Substring(0, responseHtml.LastIndexOf("}") + 1);
                     var responseResult = JsonConvert.DeserializeObject<ResultResponse>(responseHtml);
                     if (responseResult != null)
                     {

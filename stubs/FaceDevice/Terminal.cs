@@ -1,7 +1,6 @@
 // Stand-in for a face-recognition access terminal: not the device's firmware, only its HTTP API as
 // FaceAccessTool calls it (SdkWebHelper and the tasks), with the state that those calls set and read.
-// Every reply is {"data":…,"msg":"success","result":0} or {"data":{},"msg":"fail","result":1}; uploads
-// (multipart) answer without data, since SdkWebHelper reads their reply only up to the first '}'.
+// Every reply is {"data":…,"msg":"success","result":0} or {"data":{},"msg":"fail","result":1}.
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -146,10 +145,6 @@ namespace FaceDevice
             int result = data == null ? 1 : 0;
             Console.WriteLine($"{DateTime.Now:HH:mm:ss} /{path}: {result}");
             var reply = new JObject { ["data"] = data ?? new JObject(), ["msg"] = result == 0 ? "success" : "fail", ["result"] = result };
-            if (upload)
-            {
-                reply.Remove("data");
-            }
             byte[] bytes = Encoding.UTF8.GetBytes(reply.ToString(Formatting.None));
             context.Response.ContentType = "application/json;charset=UTF-8";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
