@@ -28,7 +28,7 @@ namespace FaceAccessTool.AutoTask
                         {
                             try
                             {
-                                StartingTime startingTime = SdkWebHelper.getSystemStartingTime(deviceInfo.DevIP, 8091, deviceInfo.DevLoginPass);
+                                StartingTime startingTime = SdkWebHelper.getSystemStartingTime(deviceInfo.DevIP, CommonModel.DevPort, deviceInfo.DevLoginPass);
 
                                 if (startingTime == null)
                                 {

@@ -28,13 +28,13 @@ namespace FaceAccessTool.AutoTask
                         {
                             try
                             {
-                                int otteryStatus = SdkWebHelper.heartBeat(deviceInfo.DevIP, 8091, deviceInfo.DevLoginPass);
+                                int otteryStatus = SdkWebHelper.heartBeat(deviceInfo.DevIP, CommonModel.DevPort, deviceInfo.DevLoginPass);
                                 if (otteryStatus == 0)
                                 {
                                     deviceInfo.DevState = "在线";
 
-                                    devPara devPara = SdkWebHelper.getDeviceParameter(deviceInfo.DevIP, 8091, deviceInfo.DevLoginPass);
-                                    DeviceVersion deviceVersion = SdkWebHelper.getDeviceVersion(deviceInfo.DevIP, 8091, deviceInfo.DevLoginPass);
+                                    devPara devPara = SdkWebHelper.getDeviceParameter(deviceInfo.DevIP, CommonModel.DevPort, deviceInfo.DevLoginPass);
+                                    DeviceVersion deviceVersion = SdkWebHelper.getDeviceVersion(deviceInfo.DevIP, CommonModel.DevPort, deviceInfo.DevLoginPass);
 
                                     deviceInfo.DevMac = deviceVersion.macaddr;
                                     deviceInfo.EditionNumber = deviceVersion.firmware_version;

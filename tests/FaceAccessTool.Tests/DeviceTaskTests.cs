@@ -16,7 +16,7 @@ namespace FaceAccessTool.Tests
         static DeviceTaskTests()
         {
             var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.2:8091/");
+            listener.Prefixes.Add($"http://127.0.0.2:{CommonModel.DevPort}/");
             listener.Start();
             byte[] reply = Encoding.UTF8.GetBytes("{\"data\":{\"time\":\"\",\"uptime\":\"\"},\"msg\":\"success\",\"result\":0}");
             new Thread(() =>

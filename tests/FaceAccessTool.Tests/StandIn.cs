@@ -1,3 +1,4 @@
+using FaceAccessTool.Model;
 using FaceDevice;
 using System.IO;
 using System.Threading;
@@ -21,7 +22,7 @@ namespace FaceAccessTool.Tests
             string snapshot = Path.GetTempFileName();
             File.WriteAllBytes(snapshot, Snapshot);
             Terminal = new Terminal(Password, people, snapshot);
-            new Thread(() => FaceDevice.Program.Serve(Terminal, 8091)) { IsBackground = true }.Start();
+            new Thread(() => FaceDevice.Program.Serve(Terminal, CommonModel.DevPort)) { IsBackground = true }.Start();
             Thread.Sleep(1000);
         }
     }
