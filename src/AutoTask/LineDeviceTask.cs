@@ -28,8 +28,8 @@ namespace FaceAccessTool.AutoTask
                         {
                             try
                             {
-                                int otteryStatus = SdkWebHelper.heartBeat(deviceInfo.DevIP, CommonModel.DevPort, deviceInfo.DevLoginPass);
-                                if (otteryStatus == 0)
+                                int heartBeatStatus = SdkWebHelper.heartBeat(deviceInfo.DevIP, CommonModel.DevPort, deviceInfo.DevLoginPass);
+                                if (heartBeatStatus == 0)
                                 {
                                     deviceInfo.DevState = "在线";
 

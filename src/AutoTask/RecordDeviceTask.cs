@@ -194,17 +194,17 @@ namespace FaceAccessTool.AutoTask
                     recordModel.Vaccine = jsonGRecord.antiboby.src;
                     recordModel.VaccineTime = jsonGRecord.antiboby.time;
                 }
-                string guid1 = RandomHelper.GetGuid(true, "N");
-                string photoPath1 = CommonModel.RecordImgPath(guid1);
-                File.WriteAllBytes(photoPath1, Convert.FromBase64String(jsonGRecord.face_base64));
-                recordModel.MatchImage = guid1;
+                string matchImage = RandomHelper.GetGuid(true, "N");
+                string matchImagePath = CommonModel.RecordImgPath(matchImage);
+                File.WriteAllBytes(matchImagePath, Convert.FromBase64String(jsonGRecord.face_base64));
+                recordModel.MatchImage = matchImage;
 
                 if (!string.IsNullOrEmpty(jsonGRecord.templatePhoto))
                 {
-                    string guid2 = RandomHelper.GetGuid(true, "N");
-                    string photoPath2 = CommonModel.RecordImgPath(guid2);
-                    File.WriteAllBytes(photoPath2, Convert.FromBase64String(jsonGRecord.templatePhoto));
-                    recordModel.TemplateImage = guid2;
+                    string templateImage = RandomHelper.GetGuid(true, "N");
+                    string templateImagePath = CommonModel.RecordImgPath(templateImage);
+                    File.WriteAllBytes(templateImagePath, Convert.FromBase64String(jsonGRecord.templatePhoto));
+                    recordModel.TemplateImage = templateImage;
                 }
                 EventRecordDevice?.Invoke(recordModel);
                 response.StatusDescription = "200";
@@ -212,8 +212,8 @@ namespace FaceAccessTool.AutoTask
                 ReturnResult res = new ReturnResult();
                 res.result = 0;
                 res.message = "OK";
-                string ddd = JsonConvert.SerializeObject(res);
-                var arr = Encoding.UTF8.GetBytes(ddd);
+                string json = JsonConvert.SerializeObject(res);
+                var arr = Encoding.UTF8.GetBytes(json);
                 using (Stream output = response.OutputStream)
                 {
                     output.Write(arr, 0, arr.Length);

@@ -27,10 +27,10 @@ namespace FaceAccessTool.Helper
                 string httpResult = HttpRequest(apipath, JsonConvert.SerializeObject(param), "POST", 60000);
                 if (!string.IsNullOrWhiteSpace(httpResult))
                 {
-                    ResultResponse dev = JsonConvert.DeserializeObject<ResultResponse>(httpResult);
-                    if (dev != null)
+                    ResultResponse response = JsonConvert.DeserializeObject<ResultResponse>(httpResult);
+                    if (response != null)
                     {
-                        result = dev.result;
+                        result = response.result;
                     }
                 }
             }
@@ -59,10 +59,10 @@ namespace FaceAccessTool.Helper
                 string httpResult = HttpRequest(apipath, JsonConvert.SerializeObject(param), "POST", 60000);
                 if (!string.IsNullOrWhiteSpace(httpResult))
                 {
-                    ResultResponse dev = JsonConvert.DeserializeObject<ResultResponse>(httpResult);
-                    if (dev != null)
+                    ResultResponse response = JsonConvert.DeserializeObject<ResultResponse>(httpResult);
+                    if (response != null)
                     {
-                        result = dev.result;
+                        result = response.result;
                     }
                 }
             }
@@ -88,14 +88,14 @@ namespace FaceAccessTool.Helper
                 string httpResult = HttpRequest(apipath, JsonConvert.SerializeObject(param), "POST", 60000);
                 if (!string.IsNullOrWhiteSpace(httpResult))
                 {
-                    ResultResponse dev = JsonConvert.DeserializeObject<ResultResponse>(httpResult);
+                    ResultResponse response = JsonConvert.DeserializeObject<ResultResponse>(httpResult);
                     // Only a response carrying data produces a cid; a reply without data, or any
                     // failure, returns "", so callers cannot tell an empty cid from an error.
-                    if (dev!=null && dev.data != null)
+                    if (response!=null && response.data != null)
                     {
-                        // dev.data is typed object, so it is re-serialized with ToString and
+                        // response.data is typed object, so it is re-serialized with ToString and
                         // parsed again as idNumber; a null parse yields "" rather than null.
-                        idNumber id= JsonConvert.DeserializeObject<idNumber>(dev.data.ToString());
+                        idNumber id= JsonConvert.DeserializeObject<idNumber>(response.data.ToString());
                         result = id == null ? "" : id.icidNumber;
                     }
                 }
@@ -122,10 +122,10 @@ namespace FaceAccessTool.Helper
                 string httpResult = HttpRequest(apipath, JsonConvert.SerializeObject(param), "POST", 60000);
                 if (!string.IsNullOrWhiteSpace(httpResult))
                 {
-                    ResultResponse dev = JsonConvert.DeserializeObject<ResultResponse>(httpResult);
-                    if (dev!=null)
+                    ResultResponse response = JsonConvert.DeserializeObject<ResultResponse>(httpResult);
+                    if (response!=null)
                     {
-                        result = dev.result;
+                        result = response.result;
                     }
                 }
             }

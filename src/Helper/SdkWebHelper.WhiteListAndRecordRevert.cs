@@ -14,13 +14,13 @@ namespace FaceAccessTool.Helper
             IdNumList result = null;
             try
             {
-                string method = string.Format("http://{0}:{1}/getAllDeviceIdUserList", IP, Port);
-                dynamic argo = new System.Dynamic.ExpandoObject();
-                argo.password = pwd;
+                string url = string.Format("http://{0}:{1}/getAllDeviceIdUserList", IP, Port);
+                dynamic args = new System.Dynamic.ExpandoObject();
+                args.password = pwd;
 
                 // Each request waits up to 60000 ms, so a silent device can block the calling
                 // thread for a minute.
-                string resultJson = HttpHelper.HttpRequest(method, JsonConvert.SerializeObject(argo), "POST", 60000);
+                string resultJson = HttpHelper.HttpRequest(url, JsonConvert.SerializeObject(args), "POST", 60000);
                 if (!string.IsNullOrWhiteSpace(resultJson))
                 {
                     ResultResponse response = JsonConvert.DeserializeObject<ResultResponse>(resultJson);
@@ -51,12 +51,12 @@ namespace FaceAccessTool.Helper
             EmployeeInfo1 result = null;
             try
             {
-                string method = string.Format("http://{0}:{1}/getDeviceWhiteListDetailByIdNum", IP, Port);
+                string url = string.Format("http://{0}:{1}/getDeviceWhiteListDetailByIdNum", IP, Port);
 
-                dynamic argo = new System.Dynamic.ExpandoObject();
-                argo.password = pwd;
-                argo.data = number;
-                string resultJson = HttpHelper.HttpRequest(method, JsonConvert.SerializeObject(argo), "POST", 60000);
+                dynamic args = new System.Dynamic.ExpandoObject();
+                args.password = pwd;
+                args.data = number;
+                string resultJson = HttpHelper.HttpRequest(url, JsonConvert.SerializeObject(args), "POST", 60000);
 
                 if (!string.IsNullOrWhiteSpace(resultJson))
                 {
@@ -83,12 +83,12 @@ namespace FaceAccessTool.Helper
             int result = -1;
             try
             {
-                string method = string.Format("http://{0}:{1}/setDeviceRecordRevert", IP, Port);
+                string url = string.Format("http://{0}:{1}/setDeviceRecordRevert", IP, Port);
 
-                dynamic argo = new System.Dynamic.ExpandoObject();
-                argo.password = pwd;
-                argo.data = para;
-                string resultJson = HttpHelper.HttpRequest(method, JsonConvert.SerializeObject(argo), "POST", 60000);
+                dynamic args = new System.Dynamic.ExpandoObject();
+                args.password = pwd;
+                args.data = para;
+                string resultJson = HttpHelper.HttpRequest(url, JsonConvert.SerializeObject(args), "POST", 60000);
 
                 if (!string.IsNullOrWhiteSpace(resultJson))
                 {
@@ -115,12 +115,12 @@ namespace FaceAccessTool.Helper
             int result = -1;
             try
             {
-                string method = string.Format("http://{0}:{1}/setJLinkDeviceRecordRevert", IP, Port);
+                string url = string.Format("http://{0}:{1}/setJLinkDeviceRecordRevert", IP, Port);
 
-                dynamic argo = new System.Dynamic.ExpandoObject();
-                argo.password = pwd;
-                argo.data = para;
-                string resultJson = HttpHelper.HttpRequest(method, JsonConvert.SerializeObject(argo), "POST", 60000);
+                dynamic args = new System.Dynamic.ExpandoObject();
+                args.password = pwd;
+                args.data = para;
+                string resultJson = HttpHelper.HttpRequest(url, JsonConvert.SerializeObject(args), "POST", 60000);
 
                 if (!string.IsNullOrWhiteSpace(resultJson))
                 {
