@@ -212,8 +212,7 @@ namespace FaceAccessTool.AutoTask
                 ReturnResult res = new ReturnResult();
                 res.result = 0;
                 res.message = "OK";
-                string json = JsonConvert.SerializeObject(res);
-                var arr = Encoding.UTF8.GetBytes(json);
+                var arr = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(res));
                 using (Stream output = response.OutputStream)
                 {
                     output.Write(arr, 0, arr.Length);

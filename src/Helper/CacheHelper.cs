@@ -42,10 +42,9 @@ namespace FaceAccessTool.Helper
         /// <returns></returns>
         public static T Get<T>(string key)
         {
-            var obj= m_memoryCache.Get(key);
            // A missing key casts null, which throws for value types; for reference types the
            // caller gets null.
-           return (T)obj;
+           return (T)m_memoryCache.Get(key);
         }
 
 

@@ -98,11 +98,10 @@ namespace FaceAccessTool.Helper
             int result = -1;
             try
             {
-                object data = new { password = NewPwd };
                 string url = string.Format("http://{0}:{1}/setDeviceParameter", IP, Port);
                 dynamic Params = new System.Dynamic.ExpandoObject();
                 Params.password = pwd;
-                Params.data = data;
+                Params.data = new { password = NewPwd };
                 string response = HttpRequest(url, JsonConvert.SerializeObject(Params), "POST", 60000);//对url发送请求
                 if (!string.IsNullOrWhiteSpace(response))
                 {

@@ -88,8 +88,7 @@ namespace FaceAccessTool.Model
                var isCustomer = ConfigurationManager.AppSettings["IsCustomer"];
                // A missing IsCustomer setting converts to false; any text other than true or false
                // throws a FormatException.
-               var value = Convert.ToBoolean(isCustomer);
-               return value;
+               return Convert.ToBoolean(isCustomer);
            }
         }
 
@@ -102,8 +101,7 @@ namespace FaceAccessTool.Model
            get
            {
                // Returns null until the search list has been put in the cache.
-               var list = CacheHelper.Get<List<SearchDeviceModel>>(SearchDevCache + "list");
-               return list;
+               return CacheHelper.Get<List<SearchDeviceModel>>(SearchDevCache + "list");
            }
         }
 
@@ -237,8 +235,7 @@ namespace FaceAccessTool.Model
        {
            get
            {
-               var path = Directory.GetCurrentDirectory() + "\\File\\WinPcap\\WinPcap_4_1_3.exe"; 
-               return path;
+               return Directory.GetCurrentDirectory() + "\\File\\WinPcap\\WinPcap_4_1_3.exe";
            }
         }
 
@@ -362,8 +359,7 @@ namespace FaceAccessTool.Model
        public static string UserImgPath(string peopleNo)
        {
          // Images are keyed by PeopleNo only, so the same number on two devices shares one file.
-         var path=UserImgSavePath + peopleNo + ".jpg";
-           return path;
+         return UserImgSavePath + peopleNo + ".jpg";
       }
        /// <summary>
        /// 记录件图片保存路径
@@ -372,8 +368,7 @@ namespace FaceAccessTool.Model
        /// <returns></returns>
        public static string RecordImgPath(string peopleNo)
        {
-           var path=RecordImgSavePath + peopleNo + ".jpg";
-           return path;
+           return RecordImgSavePath + peopleNo + ".jpg";
         }
 
 
@@ -384,8 +379,7 @@ namespace FaceAccessTool.Model
        /// <returns></returns>
        public static List<PeopleModel> UserList(string devIp)
        {
-           var list= FileHelper.ReadJson<List<PeopleModel>>(UserJosnFilePath(devIp));
-           return list;
+           return FileHelper.ReadJson<List<PeopleModel>>(UserJosnFilePath(devIp));
       }
 
        /// <summary>
@@ -395,8 +389,7 @@ namespace FaceAccessTool.Model
        /// <returns></returns>
        public static List<RecordModel> RecordList(string devIp)
        {
-           var list = FileHelper.ReadJson<List<RecordModel>>(RecordJosnFilePath(devIp));
-           return list;
+           return FileHelper.ReadJson<List<RecordModel>>(RecordJosnFilePath(devIp));
        }
 
        /// <summary>
@@ -406,8 +399,7 @@ namespace FaceAccessTool.Model
        {
            get
            {
-               var list = FileHelper.ReadJson<List<DeviceModel>>(DeviceJsonFilePath);
-               return list;
+               return FileHelper.ReadJson<List<DeviceModel>>(DeviceJsonFilePath);
             }
         }
         #endregion

@@ -53,8 +53,7 @@ namespace FaceAccessTool.SDK
             // PtrToStringAnsi before returning.
             var buffer = stackalloc byte[bufferSize];
             ffmpeg.av_strerror(error, buffer, (ulong)bufferSize);
-            var message = Marshal.PtrToStringAnsi((IntPtr)buffer);
-            return message;
+            return Marshal.PtrToStringAnsi((IntPtr)buffer);
         }
 
         /// <summary>
@@ -95,8 +94,7 @@ namespace FaceAccessTool.SDK
                 // calls for multi-part lines.
                 var printPrefix = 1;
                 ffmpeg.av_log_format_line(p0, level, format, vl, buffer, bufferSize, &printPrefix);
-                var message = Marshal.PtrToStringAnsi((IntPtr)buffer);
-                Console.Write(message);
+                Console.Write(Marshal.PtrToStringAnsi((IntPtr)buffer));
             }
         }
     }
